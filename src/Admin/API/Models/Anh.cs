@@ -1,0 +1,7 @@
+namespace API.Models
+{
+    public class Anh
+    {
+        public string DuongDan { get; set; }
+    }
+}

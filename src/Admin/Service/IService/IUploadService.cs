@@ -1,0 +1,9 @@
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Admin.Service.IService
+{
+    public interface IUploadService
+    {
+        Task<string> UploadAsync(IBrowserFile file);
+    }
+}

@@ -1,0 +1,27 @@
+using Admin.Service.IService;
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Admin.Service
+{
+    public class UploadService : IUploadService
+    {
+        private const long KichThuocToiDa = 10 * 1024 * 1024;
+        private readonly IWebHostEnvironment _env;
+
+        public UploadService(IWebHostEnvironment env)
+        {
+            _env = env;
+        }
+
+        // Lưu ảnh vào wwwroot/uploads/ và trả về đường dẫn cho Anh.DuongDan
+        public async Task<string> UploadAsync(IBrowserFile file)
+        {
+            var tenFile = Guid.NewGuid() + Path.GetExtension(file.Name);
+            var thuMuc = Path.Combine(_env.WebRootPath, "uploads");
+            Directory.CreateDirectory(thuMuc);
+            await using var stream = File.Create(Path.Combine(thuMuc, tenFile));
+            await file.OpenReadStream(KichThuocToiDa).CopyToAsync(stream);
+            return "/uploads/" + tenFile;
+        }
+    }
+}
