@@ -38,9 +38,9 @@ namespace Admin.Tests
             Assert.Empty(cut.FindAll(".pagination"));
 
             cut.Find(".btn-view").Click();
-            Assert.EndsWith("/mon-an/MA006", Uri);
+            Assert.EndsWith("/mon-an/MA006", CurrentUri);
             cut.Find(".add-btn").Click();
-            Assert.EndsWith("/them-mon-an", Uri);
+            Assert.EndsWith("/them-mon-an", CurrentUri);
         }
     }
 }

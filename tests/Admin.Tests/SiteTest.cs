@@ -33,7 +33,7 @@ namespace Admin.Tests
             }
         }
 
-        protected string Uri => Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().Uri;
+        protected string CurrentUri => Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().Uri;
 
         protected override void Dispose(bool disposing)
         {

@@ -57,7 +57,7 @@ namespace Admin.Tests
             var file = Path.Combine(Services.GetRequiredService<IWebHostEnvironment>().WebRootPath, anh.TrimStart('/'));
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(file));
             File.Delete(file);
-            Assert.EndsWith("/quanlysanpham", Uri);
+            Assert.EndsWith("/quanlysanpham", CurrentUri);
 
             cut.Find("input").Input("Bun Cha 2");
             cut.Find("button[type=submit]").Click();

@@ -26,7 +26,7 @@ namespace Admin.Tests
             Assert.Equal("/uploads/pho.png", rows[0].QuerySelector("img").GetAttribute("src"));
             Assert.Equal(new[] { "", 60000m.ToString("N0") + " ₫", "3", "Món nước", "" }, rows[1].QuerySelectorAll("td").Select(td => td.TextContent));
             cut.Find(".back-btn").Click();
-            Assert.EndsWith("/quanlysanpham", Uri);
+            Assert.EndsWith("/quanlysanpham", CurrentUri);
 
             var missing = Render<XemMonAn>(parameters => parameters.Add(page => page.Id, "khongco"));
             missing.WaitForAssertion(() => Assert.Equal("❌ Không tìm thấy món ăn khongco.", missing.Find(".success-message").TextContent));

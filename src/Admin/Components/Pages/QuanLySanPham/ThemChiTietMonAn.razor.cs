@@ -109,13 +109,9 @@ namespace Admin.Components.Pages.QuanLySanPham
                 builder.AddComponentParameter(36, "accept", "image/*");
                 builder.AddComponentParameter(37, "OnChange", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, TaiAnh));
                 builder.CloseComponent();
-                foreach (var anh in chiTiet.Anhs)
-                {
-                    builder.OpenElement(38, "img");
-                    builder.AddAttribute(39, "class", "anh-xem-truoc");
-                    builder.AddAttribute(40, "src", anh.DuongDan);
-                    builder.CloseElement();
-                }
+                builder.OpenRegion(38);
+                RenderAnhs(builder, chiTiet.Anhs);
+                builder.CloseRegion();
                 builder.CloseElement();
             }
 
@@ -146,13 +142,9 @@ namespace Admin.Components.Pages.QuanLySanPham
             {
                 builder.OpenElement(57, "tr");
                 builder.OpenElement(58, "td");
-                foreach (var anh in ct.Anhs)
-                {
-                    builder.OpenElement(59, "img");
-                    builder.AddAttribute(60, "class", "anh-xem-truoc");
-                    builder.AddAttribute(61, "src", anh.DuongDan);
-                    builder.CloseElement();
-                }
+                builder.OpenRegion(59);
+                RenderAnhs(builder, ct.Anhs);
+                builder.CloseRegion();
                 builder.CloseElement();
                 builder.OpenElement(62, "td");
                 builder.OpenRegion(63);
@@ -207,6 +199,17 @@ namespace Admin.Components.Pages.QuanLySanPham
             builder.CloseElement();
 
             builder.CloseElement();
+        }
+
+        public static void RenderAnhs(RenderTreeBuilder builder, List<Anh> anhs)
+        {
+            foreach (var anh in anhs)
+            {
+                builder.OpenElement(0, "img");
+                builder.AddAttribute(1, "class", "anh-xem-truoc");
+                builder.AddAttribute(2, "src", anh.DuongDan);
+                builder.CloseElement();
+            }
         }
 
         private void RenderSo<T>(RenderTreeBuilder builder, T giaTri, Action<T> capNhat)

@@ -81,13 +81,9 @@ namespace Admin.Components.Pages.QuanLySanPham
                 {
                     builder.OpenElement(35, "tr");
                     builder.OpenElement(36, "td");
-                    foreach (var anh in ct.Anhs)
-                    {
-                        builder.OpenElement(37, "img");
-                        builder.AddAttribute(38, "class", "anh-xem-truoc");
-                        builder.AddAttribute(39, "src", anh.DuongDan);
-                        builder.CloseElement();
-                    }
+                    builder.OpenRegion(37);
+                    ThemChiTietMonAn.RenderAnhs(builder, ct.Anhs);
+                    builder.CloseRegion();
                     builder.CloseElement();
                     builder.OpenElement(40, "td");
                     builder.AddContent(41, ct.Gia.ToString("N0") + " ₫");
