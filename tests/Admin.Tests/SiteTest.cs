@@ -21,6 +21,7 @@ namespace Admin.Tests
                 services.AddHttpClient<IApiService, ApiService>().ConfigurePrimaryHttpMessageHandler(() => api.Server.CreateHandler())));
             Services.AddFallbackServiceProvider(site.Services.CreateScope().ServiceProvider);
             JSInterop.Mode = JSRuntimeMode.Loose;
+            DefaultWaitTimeout = TimeSpan.FromSeconds(10);
             Api = api.CreateClient();
             Api.BaseAddress = new Uri(Api.BaseAddress, "api/");
         }

@@ -59,7 +59,7 @@ namespace Admin.Tests
             File.Delete(file);
             Assert.EndsWith("/quanlysanpham", CurrentUri);
 
-            cut.Find("input").Input("Bun Cha 2");
+            await cut.InvokeAsync(() => cut.Find("input").Input("Bun Cha 2"));
             cut.Find("button[type=submit]").Click();
             cut.WaitForAssertion(() => Assert.Contains("❌ Lỗi khi thêm món ăn.", cut.Markup));
             cut.FindAll("button").Single(button => button.TextContent == "🔄 Làm mới").Click();
