@@ -25,7 +25,7 @@ namespace Admin.Tests
             Assert.Equal(new[] { "", 45000m.ToString("N0") + " ₫", "10", "Món nước", "Nhà làm" }, rows[0].QuerySelectorAll("td").Select(td => td.TextContent));
             Assert.Equal("/uploads/pho.png", rows[0].QuerySelector("img").GetAttribute("src"));
             Assert.Equal(new[] { "", 60000m.ToString("N0") + " ₫", "3", "Món nước", "" }, rows[1].QuerySelectorAll("td").Select(td => td.TextContent));
-            cut.Find(".back-btn").Click();
+            await cut.InvokeAsync(() => cut.Find(".back-btn").Click());
             Assert.EndsWith("/quanlysanpham", CurrentUri);
 
             var missing = Render<XemMonAn>(parameters => parameters.Add(page => page.Id, "khongco"));
