@@ -15,7 +15,8 @@ namespace Admin.Tests
             object Dong(Guid hoaDonId, int soluong, decimal thanhTien, bool trangThai) => new { id = Guid.NewGuid(), hoaDonId, monAnId = "MA001", soluong, thanhTien, trangThai };
             await Post("TheLoai", new { id = theLoai, ten = "Món nước" });
             await Post("MonAn", new { id = "MA001", ten = "Phở bò", trangThai = true });
-            await Post("ChiTietMonAn", new { id = Guid.NewGuid(), monAnId = "MA001", theLoaiId = theLoai, gia = 50000, soluong = 10 });
+            await Post("ChiTietMonAn", new { id = Guid.NewGuid(), monAnId = "MA001", theLoaiId = theLoai, gia = 50000, soluong = 10 },
+                new { id = Guid.NewGuid(), monAnId = "MA001", theLoaiId = theLoai, gia = 70000, soluong = 5 });
             await Post("HoaDon", HoaDon(homNay, DateTime.Now, "Hoàn thành", 100000), HoaDon(huy, DateTime.Now, "Đã hủy", 40000),
                 HoaDon(homQua, DateTime.Now.AddDays(-1), "Hoàn thành", 80000), HoaDon(thangTruoc, DateTime.Now.AddMonths(-1), "Hoàn thành", 300000));
             await Post("HoaDonChiTiet", Dong(homNay, 2, 50000, true), Dong(homNay, 1, 50000, false), Dong(homQua, 1, 80000, true), Dong(thangTruoc, 3, 100000, true));

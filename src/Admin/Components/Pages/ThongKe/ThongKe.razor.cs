@@ -573,7 +573,7 @@ namespace Admin.Components.Pages.ThongKe
 					hd => hd.Id,
 					hdct => hdct.HoaDonId,
 					(hd, hdct) => new { hd, hdct })
-				.Join(chitietmonAns,
+				.Join(chitietmonAns.DistinctBy(ma => ma.MonAnId),
 					e => e.hdct.MonAnId,
 					ma => ma.MonAnId,
 					(e, ma) => new { e, ma })
