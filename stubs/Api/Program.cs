@@ -31,10 +31,11 @@ JsonObject Join(string name, JsonObject record, bool withChildren)
     if (withChildren)
     {
         var id = record["id"]?.ToString();
+        var parentKey = Camel(name) + "Id";
         foreach (var (other, table) in store)
         {
             var children = table.Values
-                .Where(child => string.Equals(child[Camel(name) + "Id"]?.ToString(), id, StringComparison.OrdinalIgnoreCase))
+                .Where(child => string.Equals(child[parentKey]?.ToString(), id, StringComparison.OrdinalIgnoreCase))
                 .Select(child => (JsonNode)Join(other, child, false))
                 .ToArray();
             if (children.Length > 0)
