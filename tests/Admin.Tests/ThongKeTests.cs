@@ -17,14 +17,17 @@ namespace Admin.Tests
             await Post("MonAn", new { id = "MA001", ten = "Phở bò", trangThai = true });
             await Post("ChiTietMonAn", new { id = Guid.NewGuid(), monAnId = "MA001", theLoaiId = theLoai, gia = 50000, soluong = 10 },
                 new { id = Guid.NewGuid(), monAnId = "MA001", theLoaiId = theLoai, gia = 70000, soluong = 5 });
+            await Post("MonAn", new { id = "banhmi", ten = "Banh Mi", trangThai = true });
+            await Post("ChiTietMonAn", new { id = Guid.NewGuid(), monAnId = "banhmi", gia = 20000, soluong = 5 });
             await Post("HoaDon", HoaDon(homNay, DateTime.Now, "Hoàn thành", 100000), HoaDon(huy, DateTime.Now, "Đã hủy", 40000),
                 HoaDon(homQua, DateTime.Now.AddDays(-1), "Hoàn thành", 80000), HoaDon(thangTruoc, DateTime.Now.AddMonths(-1), "Hoàn thành", 300000));
-            await Post("HoaDonChiTiet", Dong(homNay, 2, 50000, true), Dong(homNay, 1, 50000, false), Dong(homQua, 1, 80000, true), Dong(thangTruoc, 3, 100000, true));
+            await Post("HoaDonChiTiet", Dong(homNay, 2, 50000, true), Dong(homNay, 1, 50000, false), Dong(homQua, 1, 80000, true), Dong(thangTruoc, 3, 100000, true),
+                new { id = Guid.NewGuid(), hoaDonId = homNay, monAnId = "banhmi", soluong = 1, thanhTien = 20000m, trangThai = true });
 
             var cut = Render<ThongKe>();
 
             cut.WaitForAssertion(() => Assert.Equal(100000m.ToString("N0") + " ₫", cut.Find(".stat-card.today .stat-value").TextContent));
-            Assert.Equal("Sản phẩm 2 | Đơn thành công 1 | Đơn huỷ 1 | Đơn trả 1", cut.Find(".stat-card.today .stat-detail").TextContent);
+            Assert.Equal("Sản phẩm 3 | Đơn thành công 1 | Đơn huỷ 1 | Đơn trả 1", cut.Find(".stat-card.today .stat-detail").TextContent);
             var doanhThuNgay = cut.FindAll(".stats-card").First(card => card.TextContent.Contains("Doanh thu ngày"));
             Assert.Equal("+25%", doanhThuNgay.QuerySelector(".stats-percent.up").TextContent);
             var legend = cut.Find(".chart-legend .chart-legend").TextContent;
@@ -32,6 +35,7 @@ namespace Admin.Tests
             Assert.Contains("Hoàn thành - " + 50m.ToString("F2") + "%", legend);
             Assert.Contains("Chờ xác nhận - " + 0m.ToString("F2") + "%", legend);
             Assert.Equal(new[] { "", "Phở bò", "2", 100000m.ToString("N0") + " ₫", "Món nước" }, BestSeller(cut));
+            Assert.Equal(new[] { "", "Banh Mi", "1", 20000m.ToString("N0") + " ₫", "Không rõ" }, BestSeller(cut, 1));
 
             await cut.InvokeAsync(() => cut.FindAll(".filter-btn").Single(button => button.TextContent == "TÙY CHỈNH").Click());
             cut.FindAll(".custom-date-filter input")[0].Change(DateTime.Now.AddMonths(-1).ToString("yyyy-MM-dd"));
@@ -70,9 +74,9 @@ namespace Admin.Tests
             return cut.FindAll(".product-table")[0].QuerySelectorAll("tbody tr td:nth-child(2)").Select(td => td.TextContent).ToArray();
         }
 
-        private static string[] BestSeller(IRenderedComponent<ThongKe> cut)
+        private static string[] BestSeller(IRenderedComponent<ThongKe> cut, int row = 0)
         {
-            return cut.Find(".product-table tbody tr").QuerySelectorAll("td").Select(td => td.TextContent).ToArray();
+            return cut.FindAll(".product-table")[0].QuerySelectorAll("tbody tr")[row].QuerySelectorAll("td").Select(td => td.TextContent).ToArray();
         }
     }
 }

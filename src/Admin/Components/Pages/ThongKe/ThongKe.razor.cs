@@ -584,7 +584,7 @@ namespace Admin.Components.Pages.ThongKe
 					TenGiay = e.ma.MonAn.Ten,
 					DuongDanAnh = e.ma.Anhs.FirstOrDefault()?.DuongDan ?? "",
 					Gia = e.e.hdct.ThanhTien,
-					kc = e.ma.TheLoai.Ten,
+					kc = e.ma.TheLoai?.Ten ?? "Không rõ",
 					SoLuong = e.e.hdct.Soluong
 				})
 				.GroupBy(x => x.TenGiay)
