@@ -19,24 +19,24 @@ namespace Admin.Tests
             Assert.Equal("Món nước", Assert.Single(await Api.GetFromJsonAsync<List<TheLoai>>("TheLoai")).Ten);
             Assert.Equal("Hộp giấy", Assert.Single(await Api.GetFromJsonAsync<List<DongGoi>>("DongGoi")).Ten);
 
-            Open(cut, "+ Thêm đóng gói");
+            await Open(cut, "+ Thêm đóng gói");
             cut.Find(".modal-box .btn-primary").Click();
             Assert.Equal("❌ Lỗi khi thêm DongGoi", cut.Find(".modal-box .success-message").TextContent);
             Assert.Single(await Api.GetFromJsonAsync<List<DongGoi>>("DongGoi"));
             cut.Find(".modal-box .btn-secondary").Click();
             Assert.Empty(cut.FindAll(".modal-box"));
-            Open(cut, "+ Thêm đóng gói");
+            await Open(cut, "+ Thêm đóng gói");
             Assert.Equal("Thêm mới DongGoi", cut.Find(".modal-box h4").TextContent);
         }
 
-        private static void Open(IRenderedComponent<QuanLyDanhMuc> cut, string nut)
+        private static Task Open(IRenderedComponent<QuanLyDanhMuc> cut, string nut)
         {
-            cut.FindAll("button").Single(button => button.TextContent == nut).Click();
+            return cut.InvokeAsync(() => cut.FindAll("button").Single(button => button.TextContent == nut).Click());
         }
 
         private static async Task Add(IRenderedComponent<QuanLyDanhMuc> cut, string nut, string ten)
         {
-            Open(cut, nut);
+            await Open(cut, nut);
             cut.FindComponent<InputText>().Find("input").Change(ten);
             cut.Find(".modal-box .btn-primary").Click();
             cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".modal-box")));
