@@ -30,8 +30,9 @@ namespace Admin.Tests
             cut.FindAll("input[type=number]")[0].Change("45000");
             cut.FindAll("input[type=number]")[1].Change("10");
             cut.Find("select").Change(theLoai.ToString());
+            cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("<script></script>", "trang.html"));
             cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "anh.png"));
-            cut.WaitForAssertion(() => Assert.StartsWith("/uploads/", cut.Find(".anh-xem-truoc").GetAttribute("src")));
+            cut.WaitForAssertion(() => Assert.EndsWith(".png", Assert.Single(cut.FindAll(".anh-xem-truoc")).GetAttribute("src")));
             cut.FindAll("button").Single(button => button.TextContent == "+ Tạm thêm").Click();
             cut.FindAll("input[type=number]")[0].Change("30000");
             cut.FindAll("button").Single(button => button.TextContent == "+ Tạm thêm").Click();
@@ -65,6 +66,11 @@ namespace Admin.Tests
             cut.FindAll("button").Single(button => button.TextContent == "🔄 Làm mới").Click();
             cut.WaitForAssertion(() => Assert.Contains("Mã món ăn: MA003", cut.Markup));
             Assert.Null(cut.Find("input").GetAttribute("value"));
+
+            await cut.InvokeAsync(() => cut.FindAll("button").Single(button => button.TextContent == "+ Tạm thêm").Click());
+            await Post("ChiTietMonAn", new { id = cut.FindComponent<ThemChiTietMonAn>().Instance.DanhSachChiTiet[0].Id, monAnId = "MA001" });
+            cut.Find("button[type=submit]").Click();
+            cut.WaitForAssertion(() => Assert.Contains("❌ Lỗi khi thêm chi tiết món ăn.", cut.Markup));
         }
     }
 }

@@ -36,6 +36,7 @@ namespace Admin.Tests
             Assert.Contains("Chờ xác nhận - " + 0m.ToString("F2") + "%", legend);
             Assert.Equal(new[] { "", "Phở bò", "2", 100000m.ToString("N0") + " ₫", "Món nước" }, BestSeller(cut));
             Assert.Equal(new[] { "", "Banh Mi", "1", 20000m.ToString("N0") + " ₫", "Không rõ" }, BestSeller(cut, 1));
+            Assert.Equal(new[] { "Banh Mi", "Phở bò" }, cut.FindAll(".product-table")[1].QuerySelectorAll("tbody tr td:nth-child(2)").Select(td => td.TextContent));
 
             await cut.InvokeAsync(() => cut.FindAll(".filter-btn").Single(button => button.TextContent == "TÙY CHỈNH").Click());
             cut.FindAll(".custom-date-filter input")[0].Change(DateTime.Now.AddMonths(-1).ToString("yyyy-MM-dd"));

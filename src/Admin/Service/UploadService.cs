@@ -6,6 +6,7 @@ namespace Admin.Service
     public class UploadService : IUploadService
     {
         private const long KichThuocToiDa = 10 * 1024 * 1024;
+        private static readonly string[] DuoiAnh = { ".jpg", ".jpeg", ".png", ".gif", ".webp", ".bmp" };
         private readonly IWebHostEnvironment _env;
 
         public UploadService(IWebHostEnvironment env)
@@ -13,10 +14,15 @@ namespace Admin.Service
             _env = env;
         }
 
-        // Lưu ảnh vào wwwroot/uploads/ và trả về đường dẫn cho Anh.DuongDan
+        // Lưu ảnh vào wwwroot/uploads/ và trả về đường dẫn cho Anh.DuongDan; tệp không có đuôi ảnh thì không lưu, trả về null
         public async Task<string> UploadAsync(IBrowserFile file)
         {
-            var tenFile = Guid.NewGuid() + Path.GetExtension(file.Name);
+            var duoi = Path.GetExtension(file.Name).ToLowerInvariant();
+            if (!DuoiAnh.Contains(duoi))
+            {
+                return null;
+            }
+            var tenFile = Guid.NewGuid() + duoi;
             var thuMuc = Path.Combine(_env.WebRootPath, "uploads");
             Directory.CreateDirectory(thuMuc);
             await using var stream = File.Create(Path.Combine(thuMuc, tenFile));

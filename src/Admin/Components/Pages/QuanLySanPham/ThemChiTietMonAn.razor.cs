@@ -258,7 +258,11 @@ namespace Admin.Components.Pages.QuanLySanPham
 
         private async Task TaiAnh(InputFileChangeEventArgs e)
         {
-            chiTiet.Anhs.Add(new Anh { DuongDan = await UploadService.UploadAsync(e.File) });
+            var duongDan = await UploadService.UploadAsync(e.File);
+            if (duongDan != null)
+            {
+                chiTiet.Anhs.Add(new Anh { DuongDan = duongDan });
+            }
         }
 
         private async Task ThemChiTiet()

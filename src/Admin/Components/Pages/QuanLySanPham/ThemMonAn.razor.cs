@@ -172,7 +172,17 @@ namespace Admin.Components.Pages.QuanLySanPham
                     foreach (var chiTiet in model.DanhSachChiTiet)
                     {
                         chiTiet.MonAnId = monAnResponse.Id;
-                        await apiService.PostAsync<ChiTietMonAn, ChiTietMonAn>("ChiTietMonAn", chiTiet);
+                        if (await apiService.PostAsync<ChiTietMonAn, ChiTietMonAn>("ChiTietMonAn", chiTiet) == null)
+                        {
+                            successMessage = $"❌ Lỗi khi thêm chi tiết món ăn.";
+                            showSuccessMessage = true;
+                            submitcheck = false;
+                            return;
+                        }
+                    }
+
+                    if (model.DanhSachChiTiet.Count > 0)
+                    {
                         Navigation.NavigateTo("/quanlysanpham", forceLoad: false, replace: false);
                     }
 

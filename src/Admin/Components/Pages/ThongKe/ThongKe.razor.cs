@@ -405,6 +405,7 @@ namespace Admin.Components.Pages.ThongKe
 		SoLuong = group.Sum(x => x.Soluong),
 		GiaTien = group.Min(x => x.Gia)
 	})
+	.OrderBy(x => x.SoLuong)
 	.ToList();
 
 				DateTime today = DateTime.Now.Date;
