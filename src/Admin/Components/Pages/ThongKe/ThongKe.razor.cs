@@ -393,7 +393,7 @@ namespace Admin.Components.Pages.ThongKe
 
 				Console.WriteLine($"Loaded {hoaDons.Count} HoaDon records.");
                 Console.WriteLine($"Loaded {hoaDonChiTiets.Count} HoaDonChiTiet records.");
-                Console.WriteLine($"Loaded {chitietmonAns.Count} GiayChiTiet records.");
+                Console.WriteLine($"Loaded {chitietmonAns.Count} ChiTietMonAn records.");
 
                 monans2 = chitietmonAns
 	.GroupBy(x => x.MonAnId)
@@ -582,19 +582,19 @@ namespace Admin.Components.Pages.ThongKe
 		   e.e.hd.NgayTao.Date <= endDateFilter &&e.e.hd.TrangThai.ToLower() == "hoàn thành"&& e.e.hdct.TrangThai == true)
 				.Select(e => new
 				{
-					TenGiay = e.ma.MonAn.Ten,
+					TenMonAn = e.ma.MonAn.Ten,
 					DuongDanAnh = e.ma.Anhs.FirstOrDefault()?.DuongDan ?? "",
 					Gia = e.e.hdct.ThanhTien,
-					kc = e.ma.TheLoai?.Ten ?? "Không rõ",
+					TheLoai = e.ma.TheLoai?.Ten ?? "Không rõ",
 					SoLuong = e.e.hdct.Soluong
 				})
-				.GroupBy(x => x.TenGiay)
+				.GroupBy(x => x.TenMonAn)
 				.Select(g => new DanhSachSanPhamBanChay
 				{
 					TenSanPham = g.Key,
 					Anh = g.First().DuongDanAnh,
 					GiaTien = g.Sum(x => x.Gia * x.SoLuong),
-                    TheLoai = string.Join(", ", g.Select(x => x.kc).Distinct()),
+                    TheLoai = string.Join(", ", g.Select(x => x.TheLoai).Distinct()),
                     SoLuong = g.Sum(x => x.SoLuong)
                 })
                 .OrderByDescending(x => x.SoLuong).ToList();
