@@ -395,7 +395,7 @@ namespace Admin.Components.Pages.ThongKe
                 Console.WriteLine($"Loaded {hoaDonChiTiets.Count} HoaDonChiTiet records.");
                 Console.WriteLine($"Loaded {chitietmonAns.Count} ChiTietMonAn records.");
 
-                monans2 = chitietmonAns
+                sanPhamSapHetHangs = chitietmonAns
 	.GroupBy(x => x.MonAnId)
 	.Select(group => new DanhSachSanPhamBanChay
 	{
@@ -736,7 +736,7 @@ namespace Admin.Components.Pages.ThongKe
 			if (page >= 0 && page < TotalPages1)
 				CurrentPage1 = page;
 		}
-		private List<DanhSachSanPhamBanChay> monans2 = new();
+		private List<DanhSachSanPhamBanChay> sanPhamSapHetHangs = new();
 
 		private List<int> PageSizes2 = new() { 5, 10 };
 		private int _pageSize2 = 5;
@@ -762,12 +762,12 @@ namespace Admin.Components.Pages.ThongKe
 
 		private void UpdatePaging2()
 		{
-			TotalPages2 = (int)Math.Ceiling((double)monans2.Count / PageSize2);
+			TotalPages2 = (int)Math.Ceiling((double)sanPhamSapHetHangs.Count / PageSize2);
 
 			PagedProducts2 = new();
 			for (int i = 0; i < TotalPages2; i++)
 			{
-				PagedProducts2.Add(monans2.Skip(i * PageSize2).Take(PageSize2).ToList());
+				PagedProducts2.Add(sanPhamSapHetHangs.Skip(i * PageSize2).Take(PageSize2).ToList());
 			}
 
 			if (CurrentPage2 >= TotalPages2 && TotalPages2 > 0)
